@@ -318,10 +318,10 @@ namespace Pririnex.SELREFEN
                 break;
             }
 
-            // A trailing backslash is added so that the file names join to the folder path.
-            if(!applicationPath.Equals("") && !(applicationPath.Substring(applicationPath.Length - 1).Equals(@"\")))
+            // A trailing directory separator is added so that the file names join to the folder path.
+            if(!applicationPath.Equals("") && !(applicationPath.Substring(applicationPath.Length - 1).Equals(Path.DirectorySeparatorChar.ToString())))
             {
-                applicationPath = applicationPath + @"\";
+                applicationPath = applicationPath + Path.DirectorySeparatorChar;
             }
             _iniFile = applicationPath + _iniFile;
             _datFile = applicationPath + _datFile;
