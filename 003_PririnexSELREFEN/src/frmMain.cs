@@ -993,11 +993,11 @@ namespace Pririnex.SELREFEN {
       // same.
       txtPath.Text = fbDialog.SelectedPath;
       if (txtPath.Text.Length > 0) {
-        // A trailing backslash is added so the path takes one form, as in C:\Pics becoming
+        // A trailing separator (a backslash on Windows) is added so the path takes one form, as in C:\Pics becoming
         // C:\Pics\. This lets the comparison with strOrgPath match, and lets GetDirectoryName in
         // lnkExplorer_LinkClicked return the folder itself.
-        if (!txtPath.Text.Substring(txtPath.Text.Length - 1).Equals(@"\")) {
-          txtPath.Text += @"\";
+        if (!txtPath.Text.Substring(txtPath.Text.Length - 1).Equals(Path.DirectorySeparatorChar.ToString())) {
+          txtPath.Text += Path.DirectorySeparatorChar;
         }
         // A new folder means no list has been built for it yet, so OK must build one.
         if(strOrgPath != txtPath.Text) {
