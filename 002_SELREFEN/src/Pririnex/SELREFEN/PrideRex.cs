@@ -1356,10 +1356,9 @@ namespace Pririnex.SELREFEN
 						break;
 					}
 
-					// Integer division: both ratios truncate, so a 1000x800 image on a 1280x1024
-					// target compares 1 with 1 and falls through to the y branch. A y or ySize of
-					// zero throws DivideByZeroException.
-					if (x / y > xSize / ySize)
+					// The aspect ratios are compared by cross-multiplying, so a 1500x1000 image on a
+					// 1280x1024 target is seen as the wider one (whole-number ratios would both be 1).
+					if (x * ySize > xSize * y)
 					{
 						// The image is wider than the target, so the width is cropped: a 2000x1000
 						// image for 1280x1024 gives x = 1000*1280/1024 = 1250.
