@@ -18,10 +18,18 @@ namespace SELREFEN.Tests
                 "expected " + r + "," + g + "," + b + " got " + c);
         }
 
-        /// <summary>Runs one list line over saved settings and returns the wallpaper it wrote.</summary>
-        static Bitmap ConvertLine(string dir, string line, Action<PrideRex> set = null)
+        /// <summary>Top-left, top-right, bottom-left and bottom-right of a 640x480 wallpaper.</summary>
+        static void AssertQuarters(string dir, params Color[] colors)
         {
-            Save(dir, tc => { tc.CurrentImageNo = -1; if (set != null) set(tc); });
+            using (Bitmap w = Wallpaper(dir))
+                for (int i = 0; i < 4; i++)
+                    Assert.Equal(colors[i].ToArgb(), w.GetPixel(160 + 320 * (i % 2), 120 + 240 * (i / 2)).ToArgb());
+        }
+
+        /// <summary>Runs one list line over saved settings and returns the wallpaper it wrote.</summary>
+        static Bitmap ConvertLine(string dir, string line)
+        {
+            Save(dir, tc => tc.CurrentImageNo = -1);
             List(dir, line);
             Assert.True(Run(dir));
             return Wallpaper(dir);
@@ -99,13 +107,7 @@ namespace SELREFEN.Tests
             Assert.True(after.CurrentImageIs4in1);
             Assert.Equal(lines[0], after.CurrentImagePath);
             Assert.Equal(3, after.CurrentImageNo);
-            using (Bitmap w = Wallpaper(dir))
-            {
-                Assert.Equal(Color.Red.ToArgb(), w.GetPixel(160, 120).ToArgb());
-                Assert.Equal(Color.Lime.ToArgb(), w.GetPixel(480, 120).ToArgb());
-                Assert.Equal(Color.Blue.ToArgb(), w.GetPixel(160, 360).ToArgb());
-                Assert.Equal(Color.Yellow.ToArgb(), w.GetPixel(480, 360).ToArgb());
-            }
+            AssertQuarters(dir, colors);
         }
 
         [Fact]
@@ -118,13 +120,7 @@ namespace SELREFEN.Tests
             List(dir, a, Path.Combine(dir, "gone.png"), b, a + ";G=1");
 
             Assert.True(Run(dir));
-            using (Bitmap w = Wallpaper(dir))
-            {
-                Assert.Equal(Color.Blue.ToArgb(), w.GetPixel(160, 120).ToArgb());
-                Assert.Equal(Color.Red.ToArgb(), w.GetPixel(480, 120).ToArgb());
-                Assert.Equal(Color.Red.ToArgb(), w.GetPixel(160, 360).ToArgb());
-                Assert.Equal(Color.Blue.ToArgb(), w.GetPixel(480, 360).ToArgb());
-            }
+            AssertQuarters(dir, Color.Blue, Color.Red, Color.Red, Color.Blue);
         }
 
         [Fact]
