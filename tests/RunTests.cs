@@ -116,11 +116,13 @@ namespace SELREFEN.Tests
             string dir = NewFolder();
             string a = Picture(dir, "a.png", 200, 150, Color.Red);
             string b = Picture(dir, "b.png", 200, 150, Color.Blue);
-            Save(dir, tc => { tc.Use4in1 = 1; tc.CurrentImageNo = 1; });
+            Save(dir, tc => { tc.Use4in1 = 1; tc.CurrentImageNo = -1; });
             List(dir, a, Path.Combine(dir, "gone.png"), b, a + ";G=1");
 
             Assert.True(Run(dir));
-            AssertQuarters(dir, Color.Blue, Color.Red, Color.Red, Color.Blue);
+            AssertQuarters(dir, Color.Red, Color.Blue, Color.Red, Color.Red);
+            // The saved number is the line of the fourth picture, so the next run starts after it.
+            Assert.Equal(0, Load(dir).CurrentImageNo);
         }
 
         [Fact]

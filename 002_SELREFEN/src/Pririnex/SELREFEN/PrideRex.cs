@@ -466,8 +466,8 @@ namespace Pririnex.SELREFEN
 				}
 
 				// In 4in1 mode the lines after the start are added until four entries are held.
-				// Only lines whose path exists count, and index advances past each one taken. The
-				// first line is added without an existence check.
+				// Only lines whose path exists count, and index follows the line number of every
+				// line read. The first line is added without an existence check.
 				if (use4in1)
 				{
 					int count = buffer.Count;
@@ -477,6 +477,7 @@ namespace Pririnex.SELREFEN
 						while ( 0 <= sr.Peek() )
 						{
 							wk = sr.ReadLine();
+							index++;
 							int attrPos = wk.LastIndexOf(";");
 							string path = null;
 							if(attrPos > 0)
@@ -491,7 +492,6 @@ namespace Pririnex.SELREFEN
 							if (File.Exists(path))
 							{
 								buffer.Add(wk);
-								index++;
 								count++;
 								if (count == 4)
 								{
@@ -499,13 +499,13 @@ namespace Pririnex.SELREFEN
 								}
 							}
 						}
-					    // At end of file the read wraps to the start and index resets to 0. After
+					    // At end of file the read wraps to the start and index to before line 0. After
 					    // six wraps with fewer than four, it gives up and returns what it has,
 					    // which the caller rejects.
 					    if (count < 4)
 					    {
 						    sr.Close();
-						    index = 0;
+						    index = -1;
 							if ( remax > 4 )
 							{
 								break;
