@@ -49,6 +49,9 @@ namespace SELREFEN.Tests
                 tc.TargetPath = "/pictures/"; tc.MaxWallpapers = 50; tc.IntervalMode = 1; tc.CountDownInterval = 5;
                 tc.IsHold = false; tc.ImageSize = 3; tc.ImageAlign = 0; tc.Blightness = 70; tc.Use4in1 = 1; tc.GrayScale = 2;
             });
+            // A comment written into the file does not end the settings read after it.
+            string config = new PrideRex(home).INIFilename;
+            File.WriteAllText(config, File.ReadAllText(config).Replace("<Common>", "<Common><!-- mine -->"));
             using (frmMain form = new frmMain())
             {
                 Assert.Equal("/pictures/", Field<TextBox>(form, "txtPath").Text);

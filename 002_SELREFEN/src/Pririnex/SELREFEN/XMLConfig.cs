@@ -30,7 +30,9 @@ namespace Pririnex.SELREFEN
             {
                 doc.Load(this._iniFile);
                 XmlElement root = doc.DocumentElement;
-                foreach (XmlElement e in root.ChildNodes)
+                // Only the child elements are settings; a comment or processing instruction
+                // between them is passed over.
+                foreach (XmlElement e in root.SelectNodes("*"))
                 {
                     // Repeated element names add to one key, and Get joins their values with
                     // commas.
