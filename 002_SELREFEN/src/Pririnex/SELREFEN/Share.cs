@@ -223,6 +223,8 @@ namespace Pririnex.SELREFEN
 							if(os.Version.Minor == 0) return OSVer.Win2000;
 							return OSVer.WinXP;
 					}
+					// Later NT versions (6.0 and up) are taken as the newest one known here.
+					if(os.Version.Major > 5) return OSVer.WinXP;
 					break;
 				case System.PlatformID.Win32Windows:
 					if((os.Version.Major >= 4) && os.Version.Minor == 10) return OSVer.Win98;
