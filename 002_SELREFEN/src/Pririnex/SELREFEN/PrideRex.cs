@@ -1242,12 +1242,12 @@ namespace Pririnex.SELREFEN
 			    yPos + (ySize - yStart) / 2,
 			    xStart, yStart);
 
-			// For greyscale the image is first resized to the destination size and then converted.
-			// The source rectangle is therefore read in the resized copy's pixels, using dstRect's
-			// width and height.
+			// For greyscale the image is first resized so that its source rectangle comes to the
+			// destination size, and then converted. The source rectangle is therefore read in the
+			// resized copy's pixels, using dstRect's width and height.
 			if ( _grayscaleWk > 0)
 			{
-				Bitmap bmp1 = new Bitmap( bmp, dstRect.Width, dstRect.Height );
+				Bitmap bmp1 = new Bitmap( bmp, bmp.Width * dstRect.Width / srcRect.Width, bmp.Height * dstRect.Height / srcRect.Height );
 				bmp = ProcessGrayScale(bmp1);
 
 				g.DrawImage(bmp, dstRect, srcRect.X, srcRect.Y,
