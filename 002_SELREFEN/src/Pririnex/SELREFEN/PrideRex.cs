@@ -1004,7 +1004,7 @@ namespace Pririnex.SELREFEN
 		        {
 		            bmp.RotateFlip(RotateFlipType.RotateNoneFlipX);
 		        }
-				bmp = DrawSub(bmp);
+				using (Bitmap loaded = bmp) bmp = DrawSub(loaded);
 		        bmp.Save(saveFilename, ImageFormat.Bmp);
 		    }
 		    catch(SystemException se)
@@ -1014,7 +1014,7 @@ namespace Pririnex.SELREFEN
 		    }
 		    finally
 		    {
-		        bmp = null;
+		        if (bmp != null) bmp.Dispose();
 		    }
 
 		    return rtn;
@@ -1083,6 +1083,8 @@ namespace Pririnex.SELREFEN
 
 		    ia.Dispose();
 		    g.Dispose();
+		    // The grey copy is this method's own; the picture passed in stays the caller's.
+		    if (_grayscaleWk > 0) bmp.Dispose();
 
 		    return rtnbmp;
 		}
@@ -1214,11 +1216,11 @@ namespace Pririnex.SELREFEN
 		        {
 		            g.Dispose();
 		        }
-		        bmp1  = null;
-		        bmp2  = null;
-		        bmp3  = null;
-		        bmp4  = null;
-		        bmp5  = null;
+		        if (bmp1 != null) bmp1.Dispose();
+		        if (bmp2 != null) bmp2.Dispose();
+		        if (bmp3 != null) bmp3.Dispose();
+		        if (bmp4 != null) bmp4.Dispose();
+		        if (bmp5 != null) bmp5.Dispose();
 		    }
 
 			return rtn;
@@ -1252,6 +1254,8 @@ namespace Pririnex.SELREFEN
 
 				g.DrawImage(bmp, dstRect, srcRect.X, srcRect.Y,
 						dstRect.Width, dstRect.Height, GraphicsUnit.Pixel, ia);
+				bmp1.Dispose();
+				bmp.Dispose();
 			}
 			else
 			{
