@@ -1106,8 +1106,10 @@ namespace Pririnex.SELREFEN {
           this.Cursor = Cursors.Default;
         return;
       }
-      // Marks the list as built for the current folder, so OK will not ask to build it again.
+      // Marks the list as built for the current folder, so OK will not ask to build it again, and
+      // makes that folder the one a later pick is compared with.
       _created = true;
+      strOrgPath = txtPath.Text;
       this.Cursor = Cursors.Default;
       MessageBox.Show("作成しました。", 
                       this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1233,6 +1235,7 @@ namespace Pririnex.SELREFEN {
     private void cmdInfo_Click(object sender, System.EventArgs e) {
       frmInfo dlg = new frmInfo(_tc);
       dlg.ShowDialog(this);
+      dlg.Dispose();
     }
 
     /// <summary>
@@ -1244,6 +1247,7 @@ namespace Pririnex.SELREFEN {
       // The folder is quoted so a path with spaces reaches explorer.exe as one argument.
       p.StartInfo.Arguments = "\"" + System.IO.Path.GetDirectoryName(txtPath.Text) + "\"";
       p.Start();
+      p.Dispose();
     }
 
   }
