@@ -30,9 +30,9 @@ namespace Pririnex.SELREFEN
 
 		// Registry
 		[DllImport("advapi32", EntryPoint="RegOpenKey")]
-		private static extern int RegOpenKeyEx(int hKey,string lpSubKey,int ulOptions,int samDesired,ref int phkResult);
+		private static extern int RegOpenKey(int hKey,string lpSubKey,int ulOptions,int samDesired,ref int phkResult);
 		[DllImport("advapi32", EntryPoint="RegQueryValueEx")]
-		private static extern int RegOpenKey(int hKey,string lpValueName,int lpReserved,int lpType,ref byte[] lpData,int lpcbData);
+		private static extern int RegQueryValueEx(int hKey,string lpValueName,int lpReserved,int lpType,ref byte[] lpData,int lpcbData);
 
 		/// <summary>
 		/// Returns the text after the last dot in upper case, for example "notes.txt" gives "TXT",
