@@ -540,18 +540,14 @@ namespace Pririnex.SELREFEN
         // 4in1を動作させない場合
         public ArrayList GetSettingFromDAT(int index)
 		{
-            ArrayList rtn = GetSettingFromDAT(ref index, false);
-
-			return rtn;
+            return GetSettingFromDAT(ref index, false);
 		}
 
 		// 4in1を動作させない場合（途中再開にしない）
         public ArrayList GetSettingFromDAT()
 		{
             int index = -1;
-            ArrayList rtn = GetSettingFromDAT(ref index, false);
-
-			return rtn;
+            return GetSettingFromDAT(ref index, false);
 		}
 
         public bool SaveSettingToDAT()
@@ -1034,8 +1030,8 @@ namespace Pririnex.SELREFEN
 		    // The single-image path sizes the output canvas from GetDestinationSize. With size
 		    // mode 0, the source and destination both cover the whole image and are drawn 1:1.
 		    Bitmap rtnbmp;
-			int width = (int)bmp.Width;
-			int height = (int)bmp.Height;
+			int width = bmp.Width;
+			int height = bmp.Height;
 			GetDestinationSize(ref width, ref height, false);
 
 			Rectangle srcRect = new Rectangle(0, 0, width, height);
@@ -1043,8 +1039,8 @@ namespace Pririnex.SELREFEN
 
 			if (_imageSizeWk != 0)
 			{
-				int xSize = (int)bmp.Width;
-				int ySize = (int)bmp.Height;
+				int xSize = bmp.Width;
+				int ySize = bmp.Height;
 				GetSourceRange(ref xSize, ref ySize, width, height);
 
 				switch (_imageAlignWk)
@@ -1120,7 +1116,7 @@ namespace Pririnex.SELREFEN
 							{
 								rgb = ( ((*p & 0x00ff0000) >> 16) +
 									((*p & 0x0000ff00) >> 8) + (*p & 0x000000FF) ) / 3;
-								*p = (uint)(0xff000000 | (rgb << 16) | (rgb << 8) | rgb);
+								*p = 0xff000000 | (rgb << 16) | (rgb << 8) | rgb;
 							}
 						}
 						else
@@ -1133,8 +1129,8 @@ namespace Pririnex.SELREFEN
 									((*p & 0x0000ff00) >> 8) + (*p & 0x000000FF) ) / 3;
 								R = rgb > 220 ? 255 : rgb + 35;
 								G = rgb > 240 ? 255 : rgb + 15;
-								rgb = (uint)(rgb > 10 ? rgb - 10 : 0);
-								*p = (uint)(0xff000000 | (R << 16) | (G << 8) | rgb);
+								rgb = rgb > 10 ? rgb - 10 : 0;
+								*p = 0xff000000 | (R << 16) | (G << 8) | rgb;
 							}
 						}
 					}
@@ -1233,8 +1229,8 @@ namespace Pririnex.SELREFEN
 		private void DrawSub(Graphics g, Bitmap bmp,
 			int xPos, int yPos, int xSize, int ySize, ImageAttributes ia)
 		{
-			int xStart = (int)bmp.Width;
-			int yStart = (int)bmp.Height;
+			int xStart = bmp.Width;
+			int yStart = bmp.Height;
 			GetSourceRange(ref xStart, ref yStart, xSize, ySize);
 
 			Rectangle srcRect   = new Rectangle(0, 0, xStart, yStart);
