@@ -614,7 +614,7 @@ namespace Pririnex.SELREFEN
 		}
 
 		//------------------------------------------------------------------------------
-		// 墙纸替换
+		// 壁紙切替
         public bool RunWallpaperMode()
         {
 			bool retry = false;
@@ -773,7 +773,7 @@ namespace Pririnex.SELREFEN
 		}
 
 		//------------------------------------------------------------------------------
-		// 墙纸替换 - 1枚
+		// 壁紙切替 - 1枚
 		public bool ChangeWallpaper(string filename)
 		{
 			//  1:ファイルが正常に読み込まれた。
@@ -827,7 +827,7 @@ namespace Pririnex.SELREFEN
 		}
 
 		//------------------------------------------------------------------------------
-		// 墙纸替换 - 4枚
+		// 壁紙切替 - 4枚
 		public bool ChangeWallpaper(ArrayList filenames)
 		{
 			//  1:ファイルが正常に読み込まれた。
