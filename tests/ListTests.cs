@@ -6,7 +6,7 @@ using static SELREFEN.Tests.Fixture;
 
 namespace SELREFEN.Tests
 {
-    /// <summary>S3: 壁紙リストの作成 saves the settings and has PrideRex scan the folder into the list.</summary>
+    /// <summary>壁紙リストの作成 saves the settings and has PrideRex scan the folder into the list.</summary>
     public class ListTests
     {
         static string[] MakeList(string dir, bool subFolders, int max, bool shuffle = false)
@@ -20,7 +20,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void S3_TheListHoldsThePicturesOfTheFolderAndItsSubfolders()
+        public void TheListHoldsThePicturesOfTheFolderAndItsSubfolders()
         {
             string dir = NewFolder();
             string a = Picture(dir, "a.png", 4, 3, Color.Red);
@@ -34,7 +34,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void S3_AnEmptyFolderFailsAndLeavesTheOldList()
+        public void AnEmptyFolderFailsAndLeavesTheOldList()
         {
             string dir = NewFolder();
             Save(dir, tc => tc.TargetPath = NewFolder());

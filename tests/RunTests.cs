@@ -9,7 +9,7 @@ using static SELREFEN.Tests.Fixture;
 
 namespace SELREFEN.Tests
 {
-    /// <summary>SELREFENRun.exe: R1-R4 and the conversion rules they rest on.</summary>
+    /// <summary>SELREFENRun.exe: each run of it, and the conversion rules the runs rest on.</summary>
     public class RunTests
     {
         static void AssertColor(int r, int g, int b, Color c)
@@ -36,7 +36,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void R1_EachRunShowsTheNextPictureAndWrapsToTheTop()
+        public void EachRunShowsTheNextPictureAndWrapsToTheTop()
         {
             string dir = NewFolder();
             string a = Picture(dir, "a.png", 400, 300, Color.Red);
@@ -59,7 +59,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void R1_AnEmptyListFailsWithTheNumberReset()
+        public void AnEmptyListFailsWithTheNumberReset()
         {
             string dir = NewFolder();
             Save(dir, tc => tc.CurrentImageNo = 5);
@@ -70,7 +70,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void R2_AttributesOfALineOverrideTheSavedSettingsForThatPictureOnly()
+        public void AttributesOfALineOverrideTheSavedSettingsForThatPictureOnly()
         {
             string dir = NewFolder();
             string a = Picture(dir, "a.png", 400, 300, Color.FromArgb(200, 100, 0));
@@ -93,7 +93,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void R3_FourInOneDrawsFourPicturesIntoTheQuarters()
+        public void FourInOneDrawsFourPicturesIntoTheQuarters()
         {
             string dir = NewFolder();
             Color[] colors = { Color.Red, Color.Lime, Color.Blue, Color.Yellow };
@@ -111,7 +111,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void R3_FourInOneSkipsMissingPicturesAndWrapsToTheTop()
+        public void FourInOneSkipsMissingPicturesAndWrapsToTheTop()
         {
             string dir = NewFolder();
             string a = Picture(dir, "a.png", 200, 150, Color.Red);
@@ -126,7 +126,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void R4_CountdownChangesOnEveryNthRun()
+        public void CountdownChangesOnEveryNthRun()
         {
             string dir = NewFolder();
             string a = Picture(dir, "a.png", 40, 30, Color.Red);
@@ -143,7 +143,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void R4_ElapsedTimeWaitsForTheHoursAndPauseChangesNothing()
+        public void ElapsedTimeWaitsForTheHoursAndPauseChangesNothing()
         {
             string dir = NewFolder();
             string a = Picture(dir, "a.png", 40, 30, Color.Red);

@@ -31,7 +31,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void S1_TheWindowShowsDefaultsOnAFirstStartAndTheSavedSettingsLater()
+        public void TheWindowShowsDefaultsOnAFirstStartAndTheSavedSettingsLater()
         {
             Forget();
             using (frmMain first = new frmMain())
@@ -70,7 +70,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void S4_OkSavesWhatTheWindowShows()
+        public void OkSavesWhatTheWindowShows()
         {
             Save(home, tc => tc.TargetPath = "/pictures/");
             using (frmMain form = new frmMain())
@@ -88,7 +88,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void S5_ThePauseButtonTheBrightnessLabelAndTheNumberBoxesFollowTheirControls()
+        public void ThePauseButtonTheBrightnessLabelAndTheNumberBoxesFollowTheirControls()
         {
             Forget();
             using (frmMain form = new frmMain())
@@ -115,7 +115,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void S6_TheInfoDialogShowsTheCurrentWallpaper()
+        public void TheInfoDialogShowsTheCurrentWallpaper()
         {
             string dir = NewFolder();
             string a = Picture(dir, "a.png", 40, 30, Color.Red);
@@ -134,7 +134,7 @@ namespace SELREFEN.Tests
         }
 
         [Fact]
-        public void S7_TheExplorerLinkOpensThePictureFolder()
+        public void TheExplorerLinkOpensThePictureFolder()
         {
             string bin = NewFolder();
             string said = Path.Combine(bin, "said");
